@@ -1,0 +1,7 @@
+namespace Ixtetor.Galralin.FermionTheme.Management;
+
+public enum MenuPlacement
+{
+    Left,
+    Top
+}

@@ -1,0 +1,7 @@
+namespace Ixtetor.Galralin.FermionTheme.Management;
+
+public enum MenuStatus
+{
+    AlwaysOpened,
+    OpenOnHover
+}

@@ -1,0 +1,14 @@
+namespace Ixtetor.Galralin.FermionTheme.Management;
+
+public class UpdateFermionThemeSettingsDto
+{
+    public bool BoxedLayout { get; set; }
+
+    public MenuPlacement MenuPlacement { get; set; }
+
+    public MenuStatus MenuStatus { get; set; }
+
+    public FermionStyle Style { get; set; }
+
+    public FermionStyle PublicLayoutStyle { get; set; }
+}
