@@ -1,9 +1,7 @@
 using AutoMapper;
-using Ixtetor.Galralin.AspNetCore.Components.Web.Theming.Routing;
 using Ixtetor.Galralin.FermionTheme.Management.Blazor;
 using Ixtetor.Galralin.FermionTheme.Management.Example;
 using Ixtetor.Galralin.Modularity;
-using Microsoft.Extensions.Options;
 
 var builder = WebApplication.CreateBuilder(args);
 // Serves the Blazor script from the build output in every environment, as `dotnet run` starts in Production.
@@ -16,9 +14,7 @@ var app = builder.Build();
 app.Services.GetRequiredService<IMapper>();
 app.UseAntiforgery();
 app.MapStaticAssets();
-app.MapRazorComponents<App>()
-    .AddInteractiveServerRenderMode()
-    .AddAdditionalAssemblies([.. app.Services.GetRequiredService<IOptions<GalralinRouterOptions>>().Value.AdditionalAssemblies]);
+app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 app.Run();
 
 public partial class Program
