@@ -66,11 +66,12 @@ public class FermionThemeManagementTests : BunitContext
     }
 
     [Theory]
-    [InlineData("true", true)]
-    [InlineData("false", false)]
-    public async Task CheckPermissionsAsync_answers_by_the_permission(string permission, bool granted)
+    [InlineData("true", "true", true)]
+    [InlineData("true", "false", false)]
+    [InlineData("false", "true", false)]
+    public async Task CheckPermissionsAsync_answers_by_the_feature_and_the_permission(string feature, string permission, bool granted)
     {
-        var context = new SettingComponentCreationContext(AddHost(new ServiceCollection(), permission: permission).BuildServiceProvider());
+        var context = new SettingComponentCreationContext(AddHost(new ServiceCollection(), feature, permission).BuildServiceProvider());
 
         Assert.Equal(granted, await Contributor(context.ServiceProvider).CheckPermissionsAsync(context));
     }

@@ -44,7 +44,9 @@ public class FermionSettingManagementComponentContributor : ISettingComponentCon
     /// </summary>
     public async Task<bool> CheckPermissionsAsync(SettingComponentCreationContext context)
     {
-        return await CheckPermissionsInternalAsync(context).ConfigureAwait(false);
+        return await context.ServiceProvider.GetRequiredService<IFeatureChecker>()
+                   .IsEnabledAsync("FermionManagement.Enable").ConfigureAwait(false)
+               && await CheckPermissionsInternalAsync(context).ConfigureAwait(false);
     }
 
     private async Task<bool> CheckPermissionsInternalAsync(SettingComponentCreationContext context)
