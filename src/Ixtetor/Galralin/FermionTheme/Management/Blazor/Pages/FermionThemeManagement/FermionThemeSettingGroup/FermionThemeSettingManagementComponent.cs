@@ -177,7 +177,7 @@ public class FermionThemeSettingManagementComponent : GalralinComponentBase
                     // Links the button to the form by its id, so clicking it submits the form and
                     // runs UpdateSettingsAsync.
                     columnBuilder.AddAttribute(1, "Form", EditFormId);
-                    columnBuilder.AddAttribute(2, "Clicked", EventCallback.Factory.Create(this, new Func<Task>(UpdateSettingsAsync)));
+                    columnBuilder.AddAttribute(2, "Clicked", EventCallback.Factory.Create(this, UpdateSettingsAsync));
                     columnBuilder.CloseComponent();
                 }));
                 rowBuilder.CloseComponent();
